@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component that adds no behaviour to its GameObject.
+/// </summary>
+public class BBSplashScreen : MonoBehaviour {
+}
