@@ -27,9 +27,8 @@ public class BBFps : MonoBehaviour {
 		
 		// Interval ended - update the FPS
 		if(timeleft <= 0.0) {
-			// Average per-frame FPS over the interval, also divided by updateInterval; at 60 FPS
-			// and 0.5 s this shows 120.
-			currentFPS= accum/frames/updateInterval;
+			// Average per-frame FPS over the interval; at 60 FPS this shows 60.
+			currentFPS= accum/frames;
 			textMesh.text = version + ":" + currentFPS.ToString("f2");
 			timeleft = updateInterval;
 			accum = 0.0f;

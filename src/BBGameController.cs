@@ -42,11 +42,11 @@ public class BBGameController : MonoBehaviour {
 	}
 
 	
-    void onApplicationQuit() {
+    void OnApplicationQuit() {
 		BBNotificationServer.instance.postNotification( "BBGameSaveNotification" );
 	}
 	
-	void onApplicationPause() {
+	void OnApplicationPause() {
 		BBNotificationServer.instance.postNotification( "BBGameSaveNotification" );
 	}
 	
