@@ -288,17 +288,13 @@ public class BBMasterLayout : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The flip folds the page camera's view away to no width; the new page shows once it has,
-	/// and the camera is put back.
+	/// The flip folds the page camera's view away to no width; the new page shows once the flip
+	/// has ended, and the camera is put back.
 	/// </summary>
 	IEnumerator finishFlip(int pageIndex)
 	{
-		float endTime = Time.time + pageFlipper.duration + 1f;
-		yield return null;
-		while (pageFlipper.pageFlipCam.rect.width > 0f && Time.time < endTime)
-		{
-			yield return null;
-		}
+		// The flipper's loop takes one more step after its view has folded away.
+		yield return new WaitForSeconds(pageFlipper.duration + 2f / pageFlipper.animFPS);
 		showPage(pageIndex);
 		pageFlipper.reset();
 		isFlipping = false;

@@ -1,0 +1,29 @@
+// The start: the host's loop. Builds the scenes, runs the frames until the screen is still and prints
+// it; a typed "x y" line taps that screen position, any other line is typed text. The end of input
+// quits the engine, as closing the window would.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+	static void Main()
+	{
+		Scenes.start();
+		Console.Write(Scenes.screen());
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			string[] parts = line.Split(new char[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
+			float x, y;
+			if (parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					&& float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+				Host.tap(new Vector2(x, y));
+			} else {
+				Host.type(line);
+			}
+			Scenes.settle();
+			Console.Write("----\n" + Scenes.screen());
+		}
+		Application.Quit();
+	}
+}
