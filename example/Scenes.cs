@@ -206,7 +206,7 @@ public static class Scenes
 
 	// ---- prefabs and parts ----
 
-	static GameObject imagePrefab(string name)
+	public static GameObject imagePrefab(string name)
 	{
 		GameObject go = Host.prefab(name);
 		go.AddComponent<MeshRenderer>();
@@ -215,7 +215,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject rollPrefab<T>(string name) where T : BBGenericRollController
+	public static GameObject rollPrefab<T>(string name) where T : BBGenericRollController
 	{
 		GameObject go = Host.prefab(name);
 		go.AddComponent<T>();
@@ -223,7 +223,7 @@ public static class Scenes
 	}
 
 	// A framed window with a message and a button (plus the typed text for the text input popup).
-	static GameObject popupWindow(string name, bool textInput, GameObject cameraPrefab, GameObject buttonPrefab)
+	public static GameObject popupWindow(string name, bool textInput, GameObject cameraPrefab, GameObject buttonPrefab)
 	{
 		GameObject go = Host.prefab(name);
 		go.transform.localPosition = new Vector3(0, 4000, 0);
@@ -240,7 +240,7 @@ public static class Scenes
 		return go;
 	}
 
-	static BBPopupWindowButton popupButton(GameObject go)
+	public static BBPopupWindowButton popupButton(GameObject go)
 	{
 		go.AddComponent<BoxCollider>();
 		BBPopupWindowButton button = go.AddComponent<BBPopupWindowButton>();
@@ -250,7 +250,7 @@ public static class Scenes
 		return button;
 	}
 
-	static BBRollSheetController rollSheet(float x, float cameraOffset)
+	public static BBRollSheetController rollSheet(float x, float cameraOffset)
 	{
 		GameObject go = obj("RollSheet", null, x, 0, 0);
 		BBRollSheetController s = go.AddComponent<BBRollSheetController>();
@@ -268,7 +268,7 @@ public static class Scenes
 		return s;
 	}
 
-	static BBCharacterCreateSheetController createSheet(float x, float cameraOffset)
+	public static BBCharacterCreateSheetController createSheet(float x, float cameraOffset)
 	{
 		GameObject go = obj("CreateSheet", null, x, 0, 0);
 		BBCharacterCreateSheetController s = go.AddComponent<BBCharacterCreateSheetController>();
@@ -295,7 +295,7 @@ public static class Scenes
 		return s;
 	}
 
-	static BBCombatSheetController combatSheet(float x, float cameraOffset)
+	public static BBCombatSheetController combatSheet(float x, float cameraOffset)
 	{
 		GameObject go = obj("CombatSheet", null, x, 0, 0);
 		BBCombatSheetController s = go.AddComponent<BBCombatSheetController>();
@@ -308,7 +308,7 @@ public static class Scenes
 		return s;
 	}
 
-	static BBCombatantView combatantView(GameObject parent, string name, float x)
+	public static BBCombatantView combatantView(GameObject parent, string name, float x)
 	{
 		GameObject go = obj(name, parent, x, 60, 0);
 		BBCombatantView v = go.AddComponent<BBCombatantView>();
@@ -329,7 +329,7 @@ public static class Scenes
 		return v;
 	}
 
-	static BBCombatDiceResults combatDice(GameObject parent, string name, float x, float direction)
+	public static BBCombatDiceResults combatDice(GameObject parent, string name, float x, float direction)
 	{
 		GameObject go = obj(name, parent, x, -150, -1);
 		BBCombatDiceResults d = go.AddComponent<BBCombatDiceResults>();
@@ -340,7 +340,7 @@ public static class Scenes
 
 	// A sheet's camera, switched off, parked 800 above its end position (x, 0), from where it shows the sheet
 	// (the sheets pass x = sheet x + an offset, so the sheet sits left or right of the popups).
-	static BBCameraAnimator sheetCamera(string name, float x, int depth)
+	public static BBCameraAnimator sheetCamera(string name, float x, int depth)
 	{
 		GameObject go = obj(name, null, x, 800, -100);
 		makeCamera(go, depth, false);
@@ -350,7 +350,7 @@ public static class Scenes
 		return a;
 	}
 
-	static BBSpriteController[] diceRow(GameObject parent, string name, int count, float x, float y, float step, float size)
+	public static BBSpriteController[] diceRow(GameObject parent, string name, int count, float x, float y, float step, float size)
 	{
 		BBSpriteController[] dice = new BBSpriteController[count];
 		for (int i = 0; i < count; i++) {
@@ -361,7 +361,7 @@ public static class Scenes
 	}
 
 	// BBFrameMaker's eight sprites, its two fancy corners and its backdrop.
-	static BBFrameMaker frame(GameObject parent, string name, float width, float height)
+	public static BBFrameMaker frame(GameObject parent, string name, float width, float height)
 	{
 		GameObject go = obj(name, parent, 0, 0, 0);
 		BBFrameMaker f = go.AddComponent<BBFrameMaker>();
@@ -385,7 +385,7 @@ public static class Scenes
 	// ---- building blocks ----
 
 	// A new object, inactive until on() switches it on (children of a prefab become part of it).
-	static GameObject obj(string name, GameObject parent, float x, float y, float z)
+	public static GameObject obj(string name, GameObject parent, float x, float y, float z)
 	{
 		GameObject go = new GameObject(name);
 		go.active = false;
@@ -394,9 +394,9 @@ public static class Scenes
 		return go;
 	}
 
-	static void on(GameObject root) { root.SetActiveRecursively(true); }
+	public static void on(GameObject root) { root.SetActiveRecursively(true); }
 
-	static Camera makeCamera(GameObject go, int depth, bool enabled)
+	public static Camera makeCamera(GameObject go, int depth, bool enabled)
 	{
 		Camera c = go.AddComponent<Camera>();
 		c.orthographic = true;
@@ -406,7 +406,7 @@ public static class Scenes
 		return c;
 	}
 
-	static BBSpriteController sprite(GameObject parent, string key, float x, float y, float w, float h, float z = 0)
+	public static BBSpriteController sprite(GameObject parent, string key, float x, float y, float w, float h, float z = 0)
 	{
 		GameObject go = obj(key, parent, x, y, z);
 		go.transform.localScale = new Vector3(w, h, 1);
@@ -418,7 +418,7 @@ public static class Scenes
 	}
 
 	// Text is 16 units a line, 8 a character, at scale 1.
-	static TextMesh textMesh(GameObject go, string content, TextAnchor anchor)
+	public static TextMesh textMesh(GameObject go, string content, TextAnchor anchor)
 	{
 		TextMesh t = go.AddComponent<TextMesh>();
 		t.characterSize = 10;
@@ -427,7 +427,7 @@ public static class Scenes
 		return t;
 	}
 
-	static BBAutoSizeText autoText(GameObject parent, string name, float x, float y, int width, string content, TextAnchor anchor)
+	public static BBAutoSizeText autoText(GameObject parent, string name, float x, float y, int width, string content, TextAnchor anchor)
 	{
 		GameObject go = obj(name, parent, x, y, 0);
 		BBAutoSizeText a = go.AddComponent<BBAutoSizeText>();
