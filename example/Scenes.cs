@@ -71,6 +71,9 @@ public static class Scenes
 		opening.gameControllerPrefab = gamePrefab;
 		opening.soundFXPrefab = soundPrefab;
 		on(go);
+		GameObject metrics = obj("MetricsController", null, 0, 0, 0);
+		metrics.AddComponent<BBMetricsController>();
+		on(metrics);
 
 		Application.LoadLevel(GAME_PAGE);
 		return opening;

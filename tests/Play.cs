@@ -42,14 +42,20 @@ public static class Play
 		return Scenes.find(content).HasValue;
 	}
 
-	// A new hero, as a player makes one: the name popup, then the rolls, then the welcome.
+	// A new hero, as a player makes one: the name popup, then the rolls (with any achievement popup a roll
+	// brings), then the welcome.
 	public static void createCharacter(string name)
 	{
 		start();
+		makeHero(name);
+	}
+
+	public static void makeHero(string name)
+	{
 		tap("Choose a name");
 		type(name + "\n");
-		tap("Tap to roll");
-		tap("Tap to roll");
+		while (!shows("Begin"))
+			tap(shows("Tap to roll") ? "Tap to roll" : BBConfigManager.instance.stringForKey("achievement finish"));
 		tap("Begin");
 	}
 
