@@ -79,11 +79,7 @@ public class BBAchievementController : MonoBehaviour
 		gainedItems().Add(achievementID);
 		if(showPopup)
 		{
-			BBAchievement achievement=achievementWithID(achievementID);
-			if(achievement!=null)
-			{
-				achievementsToShow.Add(achievement);
-			}
+			achievementsToShow.Add(new BBAchievement(BBGameController.instance.book.gameObjectWithID(achievementID)));
 		}
 	}
 	
@@ -122,25 +118,6 @@ public class BBAchievementController : MonoBehaviour
 		return list;
 	}
 	
-	private BBAchievement achievementWithID(string achievementID)
-	{
-		foreach(BBAchievement achievement in itemAchievementList())
-		{
-			if(achievement.gameID==achievementID)
-			{
-				return achievement;
-			}
-		}
-		foreach(BBAchievement achievement in imageAchievementList())
-		{
-			if(achievement.gameID==achievementID)
-			{
-				return achievement;
-			}
-		}
-		return null;
-	}
-	
 	public bool hasAchievementsToShow()
 	{
 		return achievementsToShow.Count>0;
@@ -160,9 +137,7 @@ public class BBAchievementController : MonoBehaviour
 	{
 		if(achievementsToShow.Count==0)
 		{
-			GameObject theDelegate=popupDelegate;
-			popupDelegate=null;
-			theDelegate.SendMessage(popupAction);
+			popupDelegate.SendMessage(popupAction);
 			return;
 		}
 		BBAchievement achievement=achievementsToShow[0] as BBAchievement;

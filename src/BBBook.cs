@@ -7,29 +7,23 @@ using UnityEngine;
 /// </summary>
 public class BBBook {
 	public string name;
-	public ArrayList objects = new ArrayList();
-	public Hashtable sections = new Hashtable();
+	private ArrayList objects;
+	private Hashtable sections = new Hashtable();
 	/// <summary>
 	/// Image name -> {imageName, width, height}, the map BBLayoutImageManager.imageMeta holds.
 	/// </summary>
-	public Hashtable images = new Hashtable();
+	public Hashtable images;
 	
 	public BBBook( string bookName ) {
 		name = bookName;
-		TextAsset bookFile = Resources.Load( "GAML/" + bookName + "/book" ) as TextAsset;
+		TextAsset bookFile = Resources.Load( resourceDirectory() + "book" ) as TextAsset;
 		Hashtable book = BBJSONParser.JsonDecode( bookFile.text ) as Hashtable;
 		
-		if (book["objects"] != null) {
-			objects.AddRange( book["objects"] as ArrayList );
-		}
-		if (book["sections"] != null) {
-			foreach (Hashtable sectionRecord in book["sections"] as ArrayList) {
-				BBSection section = new BBSection( sectionRecord );
-				sections[section.sectionID] = section;
-			}
-		}
-		if (book["images"] != null) {
-			images = book["images"] as Hashtable;
+		objects = book["objects"] as ArrayList;
+		images = book["images"] as Hashtable;
+		foreach (Hashtable sectionRecord in book["sections"] as ArrayList) {
+			BBSection section = new BBSection( sectionRecord );
+			sections[section.sectionID] = section;
 		}
 	}
 	
@@ -62,9 +56,6 @@ public class BBBook {
 		return null;
 	}
 	
-	/// <summary>
-	/// Returns null when the book has no section with this id.
-	/// </summary>
 	public BBSection sectionWithID( int sectionID ) {
 		return sections[sectionID] as BBSection;
 	}
@@ -75,9 +66,7 @@ public class BBBook {
 	public Hashtable sectionTitles() {
 		Hashtable titles = new Hashtable();
 		foreach (BBSection section in sections.Values) {
-			if (section.name != null) {
-				titles["" + section.sectionID] = section.name;
-			}
+			titles["" + section.sectionID] = section.name;
 		}
 		return titles;
 	}

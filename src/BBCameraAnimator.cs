@@ -2,15 +2,13 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Slides its camera between startPosition and endPosition (local) over animTime, then sends the
-/// given message to the given object.
+/// Slides its camera between startPosition and endPosition (local) over half a second, then sends
+/// the given message to the given object.
 /// </summary>
 public class BBCameraAnimator : MonoBehaviour {
 
 	public Vector3 startPosition;
 	public Vector3 endPosition;
-	public float animTime = 0.5f;
-	public float animFPS = 30f;
 
 	public void turnCameraOn() {
 		camera.enabled = true;
@@ -32,9 +30,9 @@ public class BBCameraAnimator : MonoBehaviour {
 		float fStartTime = Time.time;
 		float fCurrLerp = 0f;
 		while (fCurrLerp <= 1.0f) {
-			fCurrLerp = (Time.time - fStartTime) / animTime;
+			fCurrLerp = (Time.time - fStartTime) / 0.5f;
 			transform.localPosition = Vector3.Lerp(fromPosition, toPosition, fCurrLerp);
-			yield return new WaitForSeconds(1.0f / animFPS);
+			yield return new WaitForSeconds(1.0f / 30f);
 		}
 		notificationDelegate.SendMessage(delegateMessage, SendMessageOptions.DontRequireReceiver);
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class BBCharacter {
 	public Hashtable inventory = new Hashtable();
-	public Hashtable stash = new Hashtable();
+	private Hashtable stash = new Hashtable();
 	public BBBook book;
 	public int currentSectionID = 1;
 	
@@ -32,20 +32,13 @@ public class BBCharacter {
 			BBInventoryItem item = new BBInventoryItem( itemArchive );
 			inventory[item.gameID] = item;
 		}
-		if (archive["stash"] != null) {
-			foreach (Hashtable itemArchive in archive["stash"] as ArrayList) {
-				BBInventoryItem item = new BBInventoryItem( itemArchive );
-				stash[item.gameID] = item;
-			}
+		foreach (Hashtable itemArchive in archive["stash"] as ArrayList) {
+			BBInventoryItem item = new BBInventoryItem( itemArchive );
+			stash[item.gameID] = item;
 		}
 		// The item archive has no equipped flag, so the character keeps the equipped ids.
-		if (archive["equipped"] != null) {
-			foreach (string gameID in archive["equipped"] as ArrayList) {
-				BBInventoryItem item = inventoryItem( gameID );
-				if (item != null) {
-					item.equipped = true;
-				}
-			}
+		foreach (string gameID in archive["equipped"] as ArrayList) {
+			inventoryItem( gameID ).equipped = true;
 		}
 	}
 	
@@ -85,35 +78,13 @@ public class BBCharacter {
 	/// A new item gets the slots of the book's object; an item already held keeps its slots.
 	/// </summary>
 	public void pickupItemWithID( string gameID, int quantity ) {
-		BBInventoryItem held = inventoryItem( gameID );
-		if (held != null) {
-			addItem( new BBInventoryItem( gameID, held.type, held.name, quantity, 0 ) );
-		}
-		else {
-			BBInventoryItem item = itemFromBook( gameID, quantity );
-			Hashtable gameObject = bookObject( gameID );
-			if (gameObject != null) {
-				item.slots = BBSystemHelper.intFromHashObject( gameObject[BBConstants.BBGAMLKEY_SLOTS] );
-			}
-			addItem( item );
-		}
+		addItem( itemFromBook( gameID, quantity ) );
 		itemsChanged();
 	}
 	
-	/// <summary>
-	/// Like pickupItemWithID( gameID, quantity ), and sets the item's slots.
-	/// </summary>
 	public void pickupItemWithID( string gameID, int quantity, int slots ) {
-		BBInventoryItem held = inventoryItem( gameID );
-		if (held != null) {
-			addItem( new BBInventoryItem( gameID, held.type, held.name, quantity, 0 ) );
-			held.slots = slots;
-		}
-		else {
-			BBInventoryItem item = itemFromBook( gameID, quantity );
-			item.slots = slots;
-			addItem( item );
-		}
+		addItem( itemFromBook( gameID, quantity ) );
+		inventoryItem( gameID ).slots = slots;
 		itemsChanged();
 	}
 	
@@ -193,15 +164,8 @@ public class BBCharacter {
 		itemsChanged();
 	}
 	
-	/// <summary>
-	/// The playerName item's name, or null before the character is named.
-	/// </summary>
 	public string name() {
-		BBInventoryItem nameItem = firstItemOfType( BBConstants.BBITEM_TYPE_NAME );
-		if (nameItem == null) {
-			return null;
-		}
-		return nameItem.name;
+		return firstItemOfType( BBConstants.BBITEM_TYPE_NAME ).name;
 	}
 	
 	public bool isDead() {
@@ -250,7 +214,7 @@ public class BBCharacter {
 			else if (type == BBConstants.BBGAMLKEY_UNSTASH) {
 				unstashItemWithID( itemID );
 			}
-			else if (type == "achievement") {
+			else if (type == BBConstants.BBITEM_TYPE_ACHIEVEMENT) {
 				BBAchievementController.instance.gainAchievementWithID( record[BBConstants.BBGAMLKEY_ACHIEVEMENT_ID] as string, false );
 			}
 		}
@@ -278,9 +242,6 @@ public class BBCharacter {
 	}
 	
 	private void unstashItemWithID( string gameID ) {
-		if (gameID == null) {
-			return;
-		}
 		BBInventoryItem item = stash[gameID] as BBInventoryItem;
 		if (item == null) {
 			return;
@@ -291,23 +252,19 @@ public class BBCharacter {
 	
 	// Helpers ----------------------------------------
 	
-	private Hashtable bookObject( string gameID ) {
-		if (book == null || gameID == null) {
-			return null;
-		}
-		return book.gameObjectWithID( gameID );
-	}
-	
 	/// <summary>
-	/// A new item with the type, name and values of the book's object of that id (hidden and named
-	/// by its id when the book has none).
+	/// A new item with the type, name, slots and values of the book's object of that id (hidden and
+	/// named by its id when there is no book or it has none).
 	/// </summary>
 	private BBInventoryItem itemFromBook( string gameID, int quantity ) {
-		Hashtable gameObject = bookObject( gameID );
+		Hashtable gameObject = null;
+		if (book != null) {
+			gameObject = book.gameObjectWithID( gameID );
+		}
 		if (gameObject == null) {
 			return new BBInventoryItem( gameID, null, null, quantity, 0 );
 		}
-		BBInventoryItem item = new BBInventoryItem( gameID, gameObject[BBConstants.BBGAMLKEY_TYPE] as string, gameObject[BBConstants.BBGAMLKEY_NAME] as string, quantity, 0 );
+		BBInventoryItem item = new BBInventoryItem( gameID, gameObject[BBConstants.BBGAMLKEY_TYPE] as string, gameObject[BBConstants.BBGAMLKEY_NAME] as string, quantity, BBSystemHelper.intFromHashObject( gameObject[BBConstants.BBGAMLKEY_SLOTS] ) );
 		item.bonusID = gameObject[BBConstants.BBGAMLKEY_BONUS_ID] as string;
 		item.bonusValue = BBSystemHelper.intFromHashObject( gameObject[BBConstants.BBGAMLKEY_BONUS_VALUE] );
 		item.statID = gameObject[BBConstants.BBGAMLKEY_STAT_ID] as string;
@@ -350,22 +307,12 @@ public class BBCharacter {
 	}
 	
 	private bool isEquippable( BBInventoryItem item ) {
-		foreach (string type in equippableTypes) {
-			if (item.type == type) {
-				return true;
-			}
-		}
-		return false;
+		return System.Array.IndexOf( equippableTypes, item.type ) >= 0;
 	}
 	
 	private int nextPickupOrder() {
 		int order = 0;
 		foreach (BBInventoryItem item in inventory.Values) {
-			if (item.pickupOrder >= order) {
-				order = item.pickupOrder + 1;
-			}
-		}
-		foreach (BBInventoryItem item in stash.Values) {
 			if (item.pickupOrder >= order) {
 				order = item.pickupOrder + 1;
 			}

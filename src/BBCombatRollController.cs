@@ -7,14 +7,13 @@ using System.Collections;
 /// other defends, one popup per roll, on the combat sheet. The character's life follows the
 /// player's. The delegate gets "outcome" PASS when the enemy is beaten, FAIL when the player falls
 /// or the link's rounds (if any) run out.
-/// With noPlayer the inventory item attackID fights in the character's place and the character's
+/// With noPlayer "YES" the inventory item attackID fights in the character's place and the character's
 /// life is untouched; otherwise attackID, when given, names the item whose quantity is the attack.
 /// </summary>
 public class BBCombatRollController : BBGenericRollController
 {
 	public BBCombatSheetController combatSheet;
 	public BBRollSheetController fitnessSheet;
-	public int fitnessDiceCount=2;
 	
 	private BBCombatant player;
 	private BBCombatant enemy;
@@ -33,7 +32,7 @@ public class BBCombatRollController : BBGenericRollController
 		Hashtable record=rollLink.record;
 		enemy=new BBCombatant(gameController.book.gameObjectWithID(record[BBConstants.BBGAMLKEY_ENEMYID] as string));
 		maxRounds=BBSystemHelper.intFromHashObject(record[BBConstants.BBGAMLKEY_COMBAT_ROUNDS]);
-		noPlayer=isYes(record[BBConstants.BBGAMLKEY_COMBAT_NO_PLAYER]);
+		noPlayer=(record[BBConstants.BBGAMLKEY_COMBAT_NO_PLAYER] as string)=="YES";
 		string attackID=record[BBConstants.BBGAMLKEY_COMBAT_ATTACK_ID] as string;
 		if(noPlayer)
 		{
@@ -70,23 +69,6 @@ public class BBCombatRollController : BBGenericRollController
 		showFirstStatus();
 	}
 	
-	private bool isYes(object value)
-	{
-		if(value==null)
-		{
-			return false;
-		}
-		if(value is bool)
-		{
-			return (bool)value;
-		}
-		if(value is string)
-		{
-			return (string)value=="YES" || (string)value=="true";
-		}
-		return BBSystemHelper.intFromHashObject(value)!=0;
-	}
-	
 	public override void showFirstStatus()
 	{
 		string message=BBConfigManager.instance.stringForKey("combat intro");
@@ -96,7 +78,7 @@ public class BBCombatRollController : BBGenericRollController
 	}
 	
 	/// <summary>
-	/// The fitness roll.
+	/// The fitness roll, two dice.
 	/// </summary>
 	public override void firstTap()
 	{
@@ -109,7 +91,7 @@ public class BBCombatRollController : BBGenericRollController
 		fitnessSheet.showBase(BBConfigManager.instance.stringForKey("combat fitness note"),atlasKey);
 		fitnessSheet.showSkill(fitnessItem.name.ToUpper(),fitnessItem.quantity);
 		fitnessSheet.slideIn();
-		rollWithNumberOfDice(fitnessDiceCount,BBConstants.BBDICE_COLOR.BBDICE_COLOR_BLUE.ToString(),"fitnessRollComplete");
+		rollWithNumberOfDice(2,BBConstants.BBDICE_COLOR.BBDICE_COLOR_BLUE.ToString(),"fitnessRollComplete");
 	}
 	
 	public override void reportValuesToSheet()

@@ -59,10 +59,6 @@ public class BBCombatSheetController : MonoBehaviour
 		cameraAnimator.gotoStart(gameObject,"cameraDidFinishAnimatingOut");
 	}
 	
-	public void cameraDidFinishAnimatingIn()
-	{
-	}
-	
 	public void cameraDidFinishAnimatingOut()
 	{
 		reset();

@@ -9,10 +9,6 @@ public class BBDiceThrower : MonoBehaviour
 {
 	public GameObject rollDelegate;
 	public string diceColorKey;
-	/// <summary>
-	/// Seconds from the throw until the dice settle.
-	/// </summary>
-	public float settleTime=1.0f;
 	
 	public void setDiceColorKey(string key)
 	{
@@ -27,7 +23,8 @@ public class BBDiceThrower : MonoBehaviour
 	
 	private IEnumerator rollDice(int count)
 	{
-		yield return new WaitForSeconds(settleTime);
+		// the dice settle after a second
+		yield return new WaitForSeconds(1.0f);
 		ArrayList values=new ArrayList();
 		for(int i=0; i<count; i++)
 		{

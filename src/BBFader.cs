@@ -2,19 +2,15 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Fades the alpha of its renderer's colour in (0 to 1) or out (1 to 0) over fadeTime.
+/// Fades the alpha of its renderer's colour in (0 to 1) or out (1 to 0) over half a second.
 /// </summary>
 public class BBFader : MonoBehaviour {
-
-	public float fadeTime = 0.5f;
-	public float animFPS = 30f;
 
 	public void startFade() {
 		startFadeIn(true);
 	}
 
 	public void startFadeIn(bool fadeIn) {
-		StopAllCoroutines();
 		if (fadeIn) {
 			StartCoroutine(doFade(0f, 1f));
 		} else {
@@ -27,10 +23,10 @@ public class BBFader : MonoBehaviour {
 		float fCurrLerp = 0f;
 		Color currentColor = renderer.material.color;
 		while (fCurrLerp <= 1.0f) {
-			fCurrLerp = (Time.time - fStartTime) / fadeTime;
+			fCurrLerp = (Time.time - fStartTime) / 0.5f;
 			currentColor.a = Mathf.Lerp(start, finish, fCurrLerp);
 			renderer.material.color = currentColor;
-			yield return new WaitForSeconds(1.0f / animFPS);
+			yield return new WaitForSeconds(1.0f / 30f);
 		}
 	}
 }

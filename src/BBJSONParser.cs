@@ -15,9 +15,6 @@ public class BBJSONParser {
 	/// Returns null when the text is not valid JSON.
 	/// </summary>
 	public static object JsonDecode( string json ) {
-		if (json == null) {
-			return null;
-		}
 		try {
 			using (JsonDocument document = JsonDocument.Parse( json )) {
 				return valueFromElement( document.RootElement );
@@ -76,7 +73,7 @@ public class BBJSONParser {
 		if (value is IDictionary) {
 			JsonObject obj = new JsonObject();
 			foreach (DictionaryEntry entry in (IDictionary)value) {
-				obj[Convert.ToString( entry.Key, CultureInfo.InvariantCulture )] = nodeFromValue( entry.Value );
+				obj[(string)entry.Key] = nodeFromValue( entry.Value );
 			}
 			return obj;
 		}
@@ -87,9 +84,6 @@ public class BBJSONParser {
 			}
 			return array;
 		}
-		if (value is IConvertible) {
-			return JsonValue.Create( Convert.ToDouble( value, CultureInfo.InvariantCulture ) );
-		}
-		return JsonValue.Create( value.ToString() );
+		return JsonValue.Create( Convert.ToDouble( value, CultureInfo.InvariantCulture ) );
 	}
 }

@@ -7,13 +7,7 @@ using System.Collections;
 /// </summary>
 public class BBLayoutPage {
 	
-	public int pageIndex;
 	public ArrayList items = new ArrayList();
-	
-	public BBLayoutPage(int index)
-	{
-		pageIndex = index;
-	}
 	
 	public void addItem(GameObject item)
 	{

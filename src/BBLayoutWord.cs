@@ -14,15 +14,8 @@ public class BBLayoutWord : MonoBehaviour {
 		}
 	}
 	
-	/// <summary>
-	/// The scale grows the text evenly on every axis.
-	/// </summary>
 	public void setWord(string word, float scale)
 	{
-		if (textMesh == null) {
-			textMesh = (TextMesh)GetComponent(typeof(TextMesh));
-		}
-		textMesh.anchor = TextAnchor.UpperLeft;
 		textMesh.text = word;
 		transform.localScale = new Vector3(scale, scale, scale);
 	}

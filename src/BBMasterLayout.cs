@@ -16,11 +16,12 @@ public class BBMasterLayout : MonoBehaviour {
 	public BBCameraPageFlipper pageFlipper;
 	public BBPageMarkerController pageMarkerController;
 	public BBRollDispatch rollDispatch;
-	public BBGameController gameController;
 	
 	public ArrayList pages = new ArrayList();
 	public int currentPageIndex;
-	public bool isFlipping;
+	
+	private BBGameController gameController;
+	private bool isFlipping;
 	
 	private ArrayList allWords = new ArrayList();
 	private int wordIndex;
@@ -237,15 +238,11 @@ public class BBMasterLayout : MonoBehaviour {
 	/// <summary>
 	/// Shows one page and hides the others, points the columns and the page markers at it.
 	/// </summary>
-	public void showPage(int pageIndex)
+	void showPage(int pageIndex)
 	{
 		if (pageIndex > pages.Count - 1)
 		{
 			pageIndex = pages.Count - 1;
-		}
-		if (pageIndex < 0)
-		{
-			pageIndex = 0;
 		}
 		
 		for (int i = 0; i < pages.Count; i++)
@@ -364,7 +361,7 @@ public class BBMasterLayout : MonoBehaviour {
 	
 	void startPage()
 	{
-		page = new BBLayoutPage(pages.Count);
+		page = new BBLayoutPage();
 		pages.Add(page);
 		columnIndex = 0;
 		startColumn();

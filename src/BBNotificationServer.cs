@@ -26,27 +26,15 @@ public class BBNotificationServer {
 			list = new ArrayList();
 			observers[notificationName] = list;
 		}
-		if (!list.Contains( observer )) {
-			list.Add( observer );
-		}
+		list.Add( observer );
 	}
 	
-	/// <summary>
-	/// Destroyed observers are dropped before the message goes out.
-	/// </summary>
 	public void postNotification( string notificationName ) {
 		ArrayList list = observers[notificationName] as ArrayList;
 		if (list == null) {
 			return;
 		}
-		ArrayList live = new ArrayList();
 		foreach (GameObject observer in list) {
-			if (observer != null) {
-				live.Add( observer );
-			}
-		}
-		observers[notificationName] = live;
-		foreach (GameObject observer in new ArrayList( live )) {
 			if (observer != null) {
 				observer.SendMessage( notificationName, SendMessageOptions.DontRequireReceiver );
 			}

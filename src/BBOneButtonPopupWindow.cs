@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// A framed message with one button. A press sends buttonAction to notificationDelegate and tells
-/// the popup camera to unpop this window.
+/// A framed message with one button. A press tells the popup camera to unpop this window.
 /// </summary>
 public class BBOneButtonPopupWindow : MonoBehaviour {
 
 	public GameObject notificationDelegate;
-	public string buttonAction;
 	public GameObject popupCamera;
 	public GameObject popupCameraPrefab;
 	public BBPopupWindowButton button;
@@ -20,9 +18,6 @@ public class BBOneButtonPopupWindow : MonoBehaviour {
 	public int buttonHeight = 40;
 
 	public virtual void buttonPressed(int buttonTag) {
-		if (notificationDelegate != null && buttonAction != null) {
-			notificationDelegate.SendMessage(buttonAction, SendMessageOptions.DontRequireReceiver);
-		}
 		popupCamera.SendMessage("startUnpop", gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 

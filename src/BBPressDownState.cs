@@ -11,16 +11,21 @@ public class BBPressDownState : MonoBehaviour {
 	private BBSpriteController spriteController;
 	private bool pressed;
 	
+	void Awake()
+	{
+		spriteController = (BBSpriteController)GetComponent(typeof(BBSpriteController));
+	}
+	
 	public void doTouchDown()
 	{
 		pressed = true;
-		buttonSprite().setAtlasKey(downStateKey);
+		spriteController.setAtlasKey(downStateKey);
 	}
 	
 	public void doTouchUp()
 	{
 		pressed = false;
-		buttonSprite().setAtlasKey(upStateKey);
+		spriteController.setAtlasKey(upStateKey);
 	}
 	
 	/// <summary>
@@ -32,13 +37,5 @@ public class BBPressDownState : MonoBehaviour {
 		{
 			doTouchUp();
 		}
-	}
-	
-	BBSpriteController buttonSprite()
-	{
-		if (spriteController == null) {
-			spriteController = (BBSpriteController)GetComponent(typeof(BBSpriteController));
-		}
-		return spriteController;
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections;
 /// A character saved under a name, as JSON in the documents folder ("savegames" + name).
 /// </summary>
 public class BBSavedGame {
-	public string saveName;
+	private string saveName;
 	
 	public BBSavedGame( string aName ) {
 		saveName = aName;
@@ -24,12 +24,11 @@ public class BBSavedGame {
 	/// </summary>
 	public BBCharacter savedCharacter() {
 		string json = BBSystemHelper.stringWithContentsOfFile( pathForName( saveName ) );
-		Hashtable archive = BBJSONParser.JsonDecode( json ) as Hashtable;
-		if (archive == null) {
+		if (json == null) {
 			return null;
 		}
 		try {
-			return new BBCharacter( archive );
+			return new BBCharacter( BBJSONParser.JsonDecode( json ) as Hashtable );
 		}
 		catch (Exception) {
 			return null;

@@ -7,23 +7,15 @@ using System.Collections;
 public class BBSection {
 	public int sectionID;
 	public string name;
-	public ArrayList records = new ArrayList();
-	public ArrayList links = new ArrayList();
+	public ArrayList records;
 	private Hashtable linksByRecord = new Hashtable();
 	
 	public BBSection( Hashtable sectionRecord ) {
 		sectionID = BBSystemHelper.intFromHashObject( sectionRecord[BBConstants.BBGAMLKEY_SECTION_ID] );
 		name = sectionRecord[BBConstants.BBGAMLKEY_NAME] as string;
-		if (sectionRecord["records"] != null) {
-			records.AddRange( sectionRecord["records"] as ArrayList );
-		}
-		
+		records = sectionRecord["records"] as ArrayList;
 		foreach (Hashtable record in records) {
-			BBStoryLink link = linkWithRecord( record );
-			if (link != null) {
-				links.Add( link );
-				linksByRecord[record] = link;
-			}
+			linksByRecord[record] = linkWithRecord( record );
 		}
 	}
 	

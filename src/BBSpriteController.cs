@@ -50,7 +50,7 @@ public class BBSpriteController : MonoBehaviour {
 
 	public void updateSpriteColor(Color newColor) {
 		spriteColor = newColor;
-		if (sprite != null) sprite.renderer.material.color = spriteColor;
+		updateMe();
 	}
 
 	/// <summary>

@@ -26,10 +26,7 @@ public class BBSystemHelper {
 	}
 	
 	public static void saveStringToFile( string text, string path ) {
-		string directory = Path.GetDirectoryName( path );
-		if (directory != null && directory.Length > 0) {
-			Directory.CreateDirectory( directory );
-		}
+		Directory.CreateDirectory( Path.GetDirectoryName( path ) );
 		File.WriteAllText( path, text );
 	}
 	
@@ -38,12 +35,6 @@ public class BBSystemHelper {
 	/// null gives 0.
 	/// </summary>
 	public static int intFromHashObject( object value ) {
-		if (value == null) {
-			return 0;
-		}
-		if (value is string) {
-			return (int)double.Parse( (string)value, CultureInfo.InvariantCulture );
-		}
 		return (int)Convert.ToDouble( value, CultureInfo.InvariantCulture );
 	}
 	
@@ -51,13 +42,6 @@ public class BBSystemHelper {
 	/// "art/cover.png" becomes "art/cover"; a name without an extension is returned unchanged.
 	/// </summary>
 	public static string stringByRemovingPathExtension( string name ) {
-		if (name == null) {
-			return null;
-		}
-		int dot = name.LastIndexOf( '.' );
-		if (dot < 0 || dot < name.LastIndexOf( '/' )) {
-			return name;
-		}
-		return name.Substring( 0, dot );
+		return Path.ChangeExtension( name, null );
 	}
 }

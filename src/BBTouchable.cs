@@ -9,7 +9,6 @@ public class BBTouchable : MonoBehaviour {
 	public GameObject movementObject;
 
 	public virtual void singleTouch(BBTouchEvent touch) {
-		if (touch.touchedObject != gameObject) { return; }
 		if (touch.phase == TouchPhase.Began) {
 			gameObject.SendMessage("doTouchDown", SendMessageOptions.DontRequireReceiver);
 		} else if (touch.phase == TouchPhase.Ended) {

@@ -221,7 +221,8 @@ public class CoreTests
 	public void aTradeNeedsEnoughOfTheItemAndStopsAtTheCap()
 	{
 		Play.start();
-		BBTradeLink trade = (BBTradeLink)book.sectionWithID(2).links[0];
+		BBSection shop = book.sectionWithID(2);
+		BBTradeLink trade = shop.records.Cast<Hashtable>().Select(shop.linkForRecord).OfType<BBTradeLink>().First();
 		BBCharacter hero = new BBCharacter();
 		hero.book = book;
 		hero.pickupItemWithID("silverCoin", 2);

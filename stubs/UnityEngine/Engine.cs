@@ -21,10 +21,8 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal object wait;
-		internal Coroutine waiter;
 		internal int yieldFrame;
 		internal double resumeAt;
 
@@ -35,59 +33,42 @@ namespace UnityEngine
 			yieldFrame = Time.frameCount;
 			try { more = routine.MoveNext(); }
 			catch (Exception e) { Engine.logException(e); more = false; }
-			if (!more) {
-				done = true;
-				// A coroutine waiting on this one goes on in the same frame.
-				if (waiter != null && !waiter.done && !Object.isDead(waiter.owner)) waiter.advance();
-				return;
-			}
+			if (!more) { done = true; return; }
 			wait = routine.Current;
-			if (wait is IEnumerator) wait = Engine.startCoroutine(owner, (IEnumerator)wait, null);
-			if (wait is Coroutine) ((Coroutine)wait).waiter = this;
 			if (wait is WaitForSeconds) resumeAt = Time.now + ((WaitForSeconds)wait).seconds;
 		}
 
 		internal bool ready()
 		{
 			if (wait is WaitForSeconds) return Time.now >= resumeAt - 1e-5;
-			if (Time.frameCount == yieldFrame) return false;
-			if (wait is Coroutine) return ((Coroutine)wait).done;
-			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
 			return Time.frameCount > yieldFrame;
 		}
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	class Invocation
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
 		internal double time;
-		internal float repeatRate;
 
-		internal Invocation(MonoBehaviour owner, string methodName, double time, float repeatRate)
+		internal Invocation(MonoBehaviour owner, string methodName, double time)
 		{
 			this.owner = owner;
 			this.methodName = methodName;
 			this.time = time;
-			this.repeatRate = repeatRate;
 		}
 	}
 
 	static class Engine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+		internal static List<GameObject> pendingDestroys = new List<GameObject>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string pendingLevel;
-		internal static AsyncOperation pendingLoad;
 		static Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 
 		internal static void register(GameObject go)
@@ -133,8 +114,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in all) {
 				if (mb.started || !runnable(mb)) continue;
 				mb.started = true;
-				IEnumerator routine = call(mb, "Start", null) as IEnumerator;
-				if (routine != null) startCoroutine(mb, routine, "Start");
+				call(mb, "Start", null);
 			}
 			foreach (MonoBehaviour mb in all) if (mb.started && runnable(mb)) call(mb, "Update", null);
 			runInvokes();
@@ -150,8 +130,7 @@ namespace UnityEngine
 				if (!invokes.Contains(inv)) continue;
 				if (Object.isDead(inv.owner)) { invokes.Remove(inv); continue; }
 				if (inv.time > Time.now + 1e-5) continue;
-				if (inv.repeatRate < 0f) invokes.Remove(inv);
-				else inv.time += Math.Max(inv.repeatRate, 1e-4f);
+				invokes.Remove(inv);
 				if (findMethods(inv.owner.GetType(), inv.methodName).Length == 0)
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.methodName + " couldn't be called.");
 				else call(inv.owner, inv.methodName, null);
@@ -168,7 +147,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.owner.activeFlag) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -177,7 +156,6 @@ namespace UnityEngine
 			Coroutine c = new Coroutine();
 			c.owner = owner;
 			c.routine = routine;
-			c.methodName = methodName;
 			coroutines.Add(c);
 			c.advance();
 			return c;
@@ -185,55 +163,39 @@ namespace UnityEngine
 
 		static void endOfFrame()
 		{
-			foreach (KeyValuePair<Object, float> pair in pendingDestroys.ToArray()) {
-				if (pair.Value > Time.now + 1e-5) continue;
-				pendingDestroys.Remove(pair);
-				if (!Object.isDead(pair.Key)) destroyNow(pair.Key, false);
+			foreach (GameObject go in pendingDestroys.ToArray()) {
+				pendingDestroys.Remove(go);
+				if (!Object.isDead(go)) destroyNow(go);
 			}
 			if (pendingLevel == null) return;
 			string level = pendingLevel;
-			AsyncOperation op = pendingLoad;
 			pendingLevel = null;
-			pendingLoad = null;
 			foreach (GameObject go in liveObjects())
-				if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) destroyNow(go, false);
+				if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) destroyNow(go);
 			Application.loadedLevelName = level;
 			try { scenes[level](); }
 			catch (Exception e) { logException(e); }
-			if (op != null) { op.progress = 1f; op.isDone = true; }
 		}
 
-		internal static void loadLevel(string name, AsyncOperation op)
+		internal static void loadLevel(string name)
 		{
 			if (!scenes.ContainsKey(name)) {
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
 			pendingLevel = name;
-			pendingLoad = op;
 		}
 
 		// OnDisable / OnDestroy for what woke, then the object (with its children) is gone.
-		internal static void destroyNow(Object obj, bool immediate)
+		internal static void destroyNow(GameObject go)
 		{
-			GameObject go = obj as GameObject;
-			if (go != null) {
-				foreach (Component c in go.components.ToArray()) destroyComponent(c);
-				foreach (Transform child in go.transform.children.ToArray()) destroyNow(child.gameObject, immediate);
-				go.destroyed = true;
-				go.isLive = false;
-				objects.Remove(go);
-				Transform parent = go.transform.parentTransform;
-				if (parent != null) parent.children.Remove(go.transform);
-				return;
-			}
-			Component comp = obj as Component;
-			if (comp != null) {
-				destroyComponent(comp);
-				comp.owner.components.Remove(comp);
-				return;
-			}
-			obj.destroyed = true;
+			foreach (Component c in go.components.ToArray()) destroyComponent(c);
+			foreach (Transform child in go.transform.children.ToArray()) destroyNow(child.gameObject);
+			go.destroyed = true;
+			go.isLive = false;
+			objects.Remove(go);
+			Transform parent = go.transform.parentTransform;
+			if (parent != null) parent.children.Remove(go.transform);
 		}
 
 		static void destroyComponent(Component c)
@@ -249,14 +211,14 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == c);
 		}
 
-		// Sent to every awoken script of every live object (OnApplicationQuit, OnApplicationPause).
-		internal static void sendToAll(string methodName, object value)
+		// Sent to every awoken script of every live object (OnApplicationQuit).
+		internal static void sendToAll(string methodName)
 		{
 			foreach (MonoBehaviour mb in behaviours())
-				if (mb.awoken && !mb.destroyed) deliver(mb, methodName, value);
+				if (mb.awoken && !mb.destroyed) deliver(mb, methodName, null);
 		}
 
-		internal static void sendMessage(GameObject source, IList<GameObject> targets, string methodName, object value, SendMessageOptions options)
+		internal static void sendMessage(IList<GameObject> targets, string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (GameObject go in targets) {
@@ -357,7 +319,6 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			pendingLevel = null;
-			pendingLoad = null;
 		}
 	}
 
@@ -427,8 +388,5 @@ namespace UnityEngine
 		}
 
 		public static void type(string text) { Input.typed += text; } // stand-in host hook
-
-		// OnApplicationPause(paused) to every script, as when the app goes to the background and back.
-		public static void pause(bool paused) { Engine.sendToAll("OnApplicationPause", paused); } // stand-in host hook
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the game engine (not the engine itself): Object (destroyed objects compare equal to
 // null), Destroy, Instantiate (deep clone with references remapped), FindObjectOfType, DontDestroyOnLoad.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -17,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceID; }
-
 		internal static bool isDead(Object o) { return (object)o == null || o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -29,29 +26,19 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !isDead(o); }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 		public override int GetHashCode() { return instanceID; }
 		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
-		// Destroy: at the end of the current frame (or t seconds later).
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		// Destroy (a game object): at the end of the current frame.
+		public static void Destroy(Object obj)
 		{
-			if (isDead(obj)) return;
-			if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
-			Engine.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (isDead(obj)) return;
-			Engine.destroyNow(obj, true);
+			if (!isDead(obj)) Engine.pendingDestroys.Add((GameObject)obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
+			GameObject go = target as GameObject;
 			if (!isDead(go)) go.dontDestroyOnLoad = true;
 		}
 
@@ -67,7 +54,6 @@ namespace UnityEngine
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.liveObjects()) {
 				if (!go.active) continue;
-				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
@@ -88,18 +74,13 @@ namespace UnityEngine
 	// Instantiate's copy: the game objects of the hierarchy, their transforms and components; each
 	// component's fields are copied as the engine serializes them (public fields not [NonSerialized];
 	// the engine's own classes: all fields not [NonSerialized]); references to objects inside the copied
-	// hierarchy point at their copies; arrays and List<T> are copied element by element.
+	// hierarchy point at their copies; arrays are copied element by element.
 	static class Cloner
 	{
 		internal static Object instantiate(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
 			if (Object.isDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (!(original is GameObject) && !(original is Component)) {
-				Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
-			GameObject root = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject root = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<GameObject> made = new List<GameObject>();
 			GameObject rootCopy = copyShells(root, null, map, made);
@@ -183,25 +164,6 @@ namespace UnityEngine
 					if (!copyValue(a.GetValue(i), et, map, out e)) return false;
 					copy.SetValue(e, i);
 				}
-				result = copy;
-				return true;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
-				if (v == null) return true;
-				IList list = (IList)Activator.CreateInstance(type);
-				Type et = type.GetGenericArguments()[0];
-				foreach (object item in (IList)v) {
-					object e;
-					if (!copyValue(item, et, map, out e)) return false;
-					list.Add(e);
-				}
-				result = list;
-				return true;
-			}
-			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == null && !type.IsAbstract) {
-				if (v == null) return true;
-				object copy = Activator.CreateInstance(v.GetType(), true);
-				copyFields(v, copy, map);
 				result = copy;
 				return true;
 			}

@@ -12,18 +12,13 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
 	public struct Touch
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -38,9 +33,7 @@ namespace UnityEngine
 		public static string inputString { get; private set; } = "";
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static bool multiTouchEnabled { get; set; }
 
-		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
@@ -85,8 +78,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)(DateTime.UtcNow - started).TotalSeconds; } }
-		static DateTime started = DateTime.UtcNow;
 
 		internal static void advance(float frameTime)
 		{
@@ -115,37 +106,24 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
 
 		// GAMEBOOK_DATA_PATH, else ~/.gamebook; the host may point it elsewhere.
 		public static string persistentDataPath { get; internal set; } = Environment.GetEnvironmentVariable("GAMEBOOK_DATA_PATH") is string env && env.Length > 0
 			? env : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".gamebook");
 
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) return RuntimePlatform.WindowsPlayer;
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX)) return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
-			}
-		}
-
 		// OnApplicationQuit to every script; the host decides when the process ends.
 		public static void Quit()
 		{
 			Host.quitCalled = true;
-			Engine.sendToAll("OnApplicationQuit", null);
+			Engine.sendToAll("OnApplicationQuit");
 		}
 
-		public static void LoadLevel(string name) { Engine.loadLevel(name, null); }
+		public static void LoadLevel(string name) { Engine.loadLevel(name); }
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
-			AsyncOperation op = new AsyncOperation();
-			Engine.loadLevel(name, op);
-			return op;
+			Engine.loadLevel(name);
+			return new AsyncOperation();
 		}
 	}
 
@@ -195,19 +173,15 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
-	// Files under <output folder>/Resources: a path without extension; a text file gives a TextAsset,
+	// Files under <output folder>/Resources: a path without extension; a .txt gives a TextAsset,
 	// a .png a Texture2D, anything else null. The same path gives the same object.
 	public static class Resources
 	{
-		static readonly string[] textExtensions = { ".txt", ".json", ".xml", ".html", ".htm", ".bytes", ".csv", ".yaml" };
 		internal static Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 		public static Object Load(string path)
@@ -224,7 +198,7 @@ namespace UnityEngine
 					Texture2D tex = new Texture2D(1, 1);
 					if (!tex.LoadImage(File.ReadAllBytes(file))) continue;
 					found = tex;
-				} else if (Array.IndexOf(textExtensions, ext) >= 0) {
+				} else if (ext == ".txt") {
 					TextAsset asset = new TextAsset();
 					asset.bytes = File.ReadAllBytes(file);
 					asset.text = File.ReadAllText(file);
@@ -236,12 +210,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static Object Load(string path, Type type)
-		{
-			Object o = Load(path);
-			return o != null && type.IsInstanceOfType(o) ? o : null;
-		}
 	}
 
 	// Every line goes to Host.logs (and to stderr when GAMEBOOK_LOG is set).
@@ -250,11 +218,7 @@ namespace UnityEngine
 		static readonly bool echo = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAMEBOOK_LOG"));
 
 		public static void Log(object message) { write("", message); }
-		public static void Log(object message, Object context) { write("", message); }
-		public static void LogWarning(object message) { write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { write("Warning: ", message); }
 		public static void LogError(object message) { write("Error: ", message); }
-		public static void LogError(object message, Object context) { write("Error: ", message); }
 
 		static void write(string prefix, object message)
 		{
@@ -269,20 +233,12 @@ namespace UnityEngine
 		public static string deviceName { get { return Environment.MachineName; } }
 		public static string deviceModel { get { return RuntimeInformation.OSArchitecture + " " + RuntimeInformation.OSDescription; } }
 		public static DeviceType deviceType { get { return DeviceType.Desktop; } }
-		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName + "-" + Environment.UserName; } }
 	}
 
 	public static class Handheld
 	{
 		// No movie player here: logs the file and returns at once.
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
-		{
-			return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit);
-		}
-
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
 		{
 			Debug.Log("PlayFullScreenMovie " + path);
 			return true;
@@ -295,6 +251,5 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }

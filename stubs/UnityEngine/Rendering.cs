@@ -6,8 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
@@ -72,8 +70,6 @@ namespace UnityEngine
 			return pixels[y * width + x];
 		}
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
 
 		// PNG: the size from its header; the pixels are not decoded (nothing is drawn).
@@ -136,7 +132,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isVisible { get { return enabled && gameObject.activeFlag; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -150,14 +145,9 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 		public Font font { get; set; } = new Font();
 		public int fontSize { get; set; }
-		public FontStyle fontStyle { get; set; }
 		public float characterSize { get; set; } = 1f;
 		public float lineSpacing { get; set; } = 1f;
-		public float offsetZ { get; set; }
-		public float tabSize { get; set; } = 4f;
 		public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
-		public TextAlignment alignment { get; set; } = TextAlignment.Left;
-		public Color color { get; set; } = Color.white;
 
 		public float lineHeight { get { return characterSize * (fontSize > 0 ? fontSize : defaultFontSize) * 0.1f; } }
 		public float characterWidth { get { return lineHeight * 0.5f; } }
@@ -178,7 +168,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 
 		public virtual Bounds bounds { get { return Geometry.worldBox(transform, Vector3.zero, Vector3.one); } }
 	}
@@ -195,10 +184,8 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
 		// The nearest enabled collider on an active object whose box the ray passes through.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -208,8 +195,6 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
 
 		// Every hit, nearest first.
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
@@ -244,8 +229,6 @@ namespace UnityEngine
 		public float depth { get; set; }
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 
 		public static Camera main
 		{
