@@ -98,8 +98,7 @@ public class CoreTests
 		int spare = saves.availableBookmarkCount();
 		saves.useNextBookmarkForCharacter(Play.character);
 		saves.useNextBookmarkForCharacter(Play.character);
-		Host.tap(new Vector2(Screen.width - 10, Screen.height / 2));
-		Scenes.settle();
+		Play.turnPage();
 		Play.tap("[linkArrowOff]");
 		Assert.Equal(2, Play.character.currentSectionID);
 		saves.useNextBookmarkForCharacter(Play.character);

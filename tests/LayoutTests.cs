@@ -16,12 +16,6 @@ public class LayoutTests
 		Scenes.settle();
 	}
 
-	static void flipForward()
-	{
-		Host.tap(new Vector2(Screen.width - 10, Screen.height / 2));
-		Scenes.settle();
-	}
-
 	static IEnumerable<BBLayoutWord> words(BBLayoutPage page)
 	{
 		return page.items.Cast<GameObject>().Select(g => (BBLayoutWord)g.GetComponent(typeof(BBLayoutWord))).Where(w => w != null);
@@ -83,7 +77,7 @@ public class LayoutTests
 		Assert.False(Play.shows("[linkArrowOff]"));
 		Assert.True(Scenes.find("O").Value.x < Scenes.find("o").Value.x);
 
-		flipForward();
+		Play.turnPage();
 		Assert.Equal(1, layout.currentPageIndex);
 		Assert.True(Play.shows("[linkArrowOff]") && !Play.shows("[image map]"));
 		Assert.True(Scenes.find("O").Value.x > Scenes.find("o").Value.x);
@@ -104,7 +98,7 @@ public class LayoutTests
 	{
 		UnityEngine.Random.seed = 1;
 		Play.createCharacter("Ann");
-		flipForward();
+		Play.turnPage();
 		Play.tap("[linkArrowOff]");
 		Assert.Equal(2, Play.character.currentSectionID);
 		Assert.True(Play.shows("pedlar") && Play.shows("[linkBlockOff]") && !Play.shows("watchman"));
@@ -157,7 +151,7 @@ public class LayoutTests
 	{
 		UnityEngine.Random.seed = 1;
 		Play.createCharacter("Ann");
-		flipForward();
+		Play.turnPage();
 		PlayerPrefs.SetInt("BBFreeReadActive", 1);
 		Play.tap("[linkArrowOff]");
 		Play.tap("[linkTradeOff]");

@@ -37,6 +37,13 @@ public static class Play
 		Scenes.settle();
 	}
 
+	// A tap at the right edge of the screen turns the page.
+	public static void turnPage()
+	{
+		Host.tap(new Vector2(Screen.width - 10, Screen.height / 2));
+		Scenes.settle();
+	}
+
 	public static bool shows(string content)
 	{
 		return Scenes.find(content).HasValue;

@@ -97,8 +97,7 @@ public class RollTests
 	{
 		Play.createCharacter("Ann");
 		Assert.Equal(3, BBGameController.instance.saveGameController.availableBookmarkCount());
-		Host.tap(new Vector2(Screen.width - 4, Screen.height / 2));
-		Scenes.settle();
+		Play.turnPage();
 		Play.tap("[linkArrowOff]");
 		Assert.Equal(2, Play.character.currentSectionID);
 		Play.tap("[linkRollOff]");
