@@ -24,10 +24,7 @@ public class BBAutoSizeText : MonoBehaviour {
         return this.theMesh.renderer.bounds.size.x;
     }
     
-    /// <summary>
-    /// The int parameter means a fractional scale sent here is not kept as a fraction.
-    /// </summary>
-    public void setContentScale(int newScale) {
+    public void setContentScale(float newScale) {
         this.maxScale = newScale;
         this.refresh();
     }

@@ -165,7 +165,8 @@ public class BBCharacter {
 	}
 	
 	public string name() {
-		return firstItemOfType( BBConstants.BBITEM_TYPE_NAME ).name;
+		BBInventoryItem item = firstItemOfType( BBConstants.BBITEM_TYPE_NAME );
+		return item == null ? null : item.name;
 	}
 	
 	public bool isDead() {

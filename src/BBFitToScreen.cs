@@ -18,9 +18,7 @@ public class BBFitToScreen : MonoBehaviour {
 		float pWidth=Screen.width;
 		pWidth*=pixelRatio; //how wide the screen is in world units
 		
-		// The height is kept in pixels while the width is in world units, so the two fits use
-		// mixed units.
-		pixelHeight=pHeight;
+		pixelHeight=pHeight*pixelRatio;
 		pixelWidth=pWidth;
 		
 		myWidth=transform.localScale.x;

@@ -55,12 +55,9 @@ public class BBInlineImage : MonoBehaviour {
 				return;
 			}
 		
-		// The longer side sets the scale. For example, 600x400 with maxWidth 300 gives 0.5, so it
-		// becomes 300x200.
-		float scaledTo = maxHeight/imageHeight;
-		if (imageWidth > imageHeight) {
-			scaledTo = maxWidth / imageWidth;
-		}
+		// The tighter of the two fits sets the scale. For example, 600x400 with maxWidth 300 gives
+		// 0.5, so it becomes 300x200.
+		float scaledTo = Math.Min(maxWidth / imageWidth, maxHeight / imageHeight);
 				
 		finalWidth *= scaledTo;
 		finalHeight *= scaledTo;

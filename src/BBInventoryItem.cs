@@ -137,8 +137,7 @@ public class BBInventoryItem {
 	}
 	
 	public string inventoryDescription() {
-		// Compares against "name", not BBITEM_TYPE_NAME ("playerName").
-		if (type == "name") {
+		if (type == BBConstants.BBITEM_TYPE_NAME) {
 			return "Name:" + name;
 		}
 		if (type == BBConstants.BBITEM_TYPE_PROXY) {

@@ -74,9 +74,9 @@ public class BBLayoutLine {
 	public void layoutCenterAlign()
 	{
 		// Takes back the trailing space after the last word and splits the leftover room evenly.
-		// For example, maxX 100 with insertion point at 82 and space 2 gives 8.
+		// For example, maxX 100 with insertion point at 82 and space 2 gives 10.
 		float offset = maxX - insertionPoint.x;
-		offset -= spaceWidth;
+		offset += spaceWidth;
 		offset /= 2f;
 		
 		Vector3 position;

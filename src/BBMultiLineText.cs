@@ -52,16 +52,19 @@ public class BBMultiLineText : MonoBehaviour {
         // Split it into an array of words
         string[] words = details.Split(" "[0]);
         
-        textMesh.text = words[0];
-        string lastText = textMesh.text;
+        string lastText = "";
+        string line = words[0];
         
         for (int i = 1; i < words.Length; i++) {
-            textMesh.text = textMesh.text + " " + words[i];
-            // Width covers the whole mesh, so once a line is long it sets every later break.
+            // Only the line being filled is measured.
+            textMesh.text = line + " " + words[i];
             if (textMesh.renderer.bounds.size.x > textWidth) {
-                textMesh.text = lastText + "\n" + words[i];
+                lastText += line + "\n";
+                line = words[i];
+            } else {
+                line = textMesh.text;
             }
-            lastText = textMesh.text;
         }
+        textMesh.text = lastText + line;
     }
 }

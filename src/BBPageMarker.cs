@@ -26,8 +26,7 @@ public class BBPageMarker : MonoBehaviour {
 			transform.localScale=originalScale;
 		}else{
 			renderer.material.color=inactiveColor;
-			// This fixed 0.75 is used here, while inactiveScaleFactor is not read.
-			transform.localScale=originalScale*.75f;
+			transform.localScale=originalScale*inactiveScaleFactor;
 		}
 	}
 }

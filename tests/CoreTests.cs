@@ -137,6 +137,7 @@ public class CoreTests
 		Assert.Equal("Silver Coin x5", hero.inventoryItem("silverCoin").inventoryDescription());
 		Assert.Equal("Offense:3/6", hero.inventoryItem("offense").inventoryDescription());
 		Assert.Equal("Short Sword", hero.inventoryItem("shortSword").inventoryDescription());
+		Assert.Equal("Name:Ada", hero.firstItemOfType("playerName").inventoryDescription());
 		hero.dropItemWithID("silverCoin", 5);
 		sorter.sortWithCharacter(hero);
 		Assert.Empty(sorter.itemsInCategory("cash"));

@@ -201,7 +201,7 @@ public class LayoutTests
 	{
 		Play.start();
 		Assert.Equal(new float[] { 0, 20, 48 }, laidOut(BBTextAlignment.LEFT, false));
-		Assert.Equal(new float[] { 18, 38, 66 }, laidOut(BBTextAlignment.CENTER, false));
+		Assert.Equal(new float[] { 22, 42, 70 }, laidOut(BBTextAlignment.CENTER, false));
 		Assert.Equal(new float[] { 0, 42, 92 }, laidOut(BBTextAlignment.JUSTIFY, false));
 		Assert.Equal(new float[] { 0, 20, 48 }, laidOut(BBTextAlignment.JUSTIFY, true));
 		Assert.Equal(new float[] { 10, 47, 92 }, laidOut(BBTextAlignment.JUSTIFY, false, 10));

@@ -208,6 +208,11 @@ public class RollTests
 			miss |= !h;
 		}
 		Assert.True(hit && miss);
+		BBCharacter nameless = new BBCharacter();
+		foreach (string stat in new[] { "lifeStat", "attackStat", "defendStat" }) nameless.inventory[stat] = new BBInventoryItem(stat, stat, stat);
+		BBCombatant player = new BBCombatant();
+		player.updateWithCharacter(nameless);
+		Assert.Equal("Player X", player.combatantName);
 	}
 
 	// A fight of one round that nobody loses ends in FAIL after both sides' exchanges.

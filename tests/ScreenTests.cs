@@ -194,6 +194,10 @@ public class ScreenTests
 		Assert.InRange(fit.textWidth(), 96f, 100f);
 		wrap.setContent("one two three four five six");
 		Assert.Equal("one two\nthree four\nfive six", wrapped.text);
+		wrap.setContent("tiny Supercalifragilistic a b c d");
+		Assert.Equal("tiny\nSupercalifragilistic\na b c d", wrapped.text);
+		fit.gameObject.SendMessage("setContentScale", 1.2f);
+		Assert.Equal(1.2f, fit.transform.localScale.x, 3);
 		Assert.Equal("Leave the game?", local.theMesh.text);
 		Assert.Equal("Quit", config.text);
 		Assert.Equal(1.5f, config.transform.localScale.x, 3);
@@ -282,6 +286,7 @@ public class ScreenTests
 		var spacing = 250 * 5 > w ? (w - 10) / 4f : 250;
 		BBPageMarker[] marks = pm.GetComponentsInChildren<BBPageMarker>();
 		Assert.Equal(2 * spacing, marks[4].transform.localPosition.x, 3);
+		Assert.Equal(7f, marks[4].transform.localScale.x, 3);
 
 		var at = cam.transform.position;
 		var adjuster = cam.gameObject.AddComponent<BBCameraAdjuster>();
@@ -295,6 +300,12 @@ public class ScreenTests
 		Assert.Equal(portrait ? 400 : 400f * h / w, cam.orthographicSize, 3);
 		Assert.Equal(at + new Vector3(portrait ? 0 : wide ? 80 : 40, portrait ? 40 : 0, 0), cam.transform.position);
 		Assert.Equal(portrait ? 384 * (1 + (0.75f - w / (float)h) * 0.8f) : h / 2f, other.orthographicSize, 3);
+		// the adjusted camera shows 2 * size world units in h pixels
+		var refit = make<BBFitToScreen>("Refit", root);
+		refit.transform.localScale = new Vector3(4, 3, 1);
+		on(refit.gameObject);
+		f *= 2 * cam.orthographicSize / h;
+		Assert.Equal(new Vector3(4 * f, 3 * f, 1), refit.transform.localScale);
 	}
 
 	[Fact]
@@ -386,8 +397,8 @@ public class ScreenTests
 		fi.blackBackdrop = black.AddComponent<BBFader>();
 		var picture = quad("Picture", full);
 		fi.image = picture.AddComponent<BBInlineImage>();
-		fi.image.imageWidth = 600;
-		fi.image.imageHeight = 400;
+		fi.image.imageWidth = 400;
+		fi.image.imageHeight = 450;
 		fi.imageFader = picture.AddComponent<BBFader>();
 		fi.popupCamera = Scenes.makeCamera(obj("FullScreenCamera", full, 0, 0, -100), 20, true);
 		fi.showOnStart = true;
@@ -396,7 +407,7 @@ public class ScreenTests
 		Scenes.on(full);
 		Scenes.settle();
 		Assert.True(hasPopup);
-		Assert.Equal(new Vector3(300, 200, 1), picture.transform.localScale);
+		Assert.Equal(new Vector3(300, 337.5f, 1), picture.transform.localScale);
 		Assert.NotNull(picture.renderer.material.mainTexture);
 		Assert.True(black.renderer.material.color.a == 1 && picture.renderer.material.color.a == 1);
 		Play.tap("[image map]");
