@@ -1,6 +1,6 @@
 // The start: the host's loop. Builds the scenes, runs the frames until the screen is still and prints
-// it; a typed "x y" line taps that screen position, any other line is typed text. The end of input
-// quits the engine, as closing the window would.
+// it; a typed "x y" line taps that screen position, any other line is typed text. The loop ends when
+// the engine has quit (the exit tab's Quit); the end of input quits it, as closing the window would.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -12,7 +12,7 @@ static class Program
 		Scenes.start();
 		Console.Write(Scenes.screen());
 		string line;
-		while ((line = Console.ReadLine()) != null) {
+		while (!Host.quitCalled && (line = Console.ReadLine()) != null) {
 			string[] parts = line.Split(new char[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
 			float x, y;
 			if (parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
@@ -24,6 +24,7 @@ static class Program
 			Scenes.settle();
 			Console.Write("----\n" + Scenes.screen());
 		}
-		Application.Quit();
+		if (!Host.quitCalled)
+			Application.Quit();
 	}
 }

@@ -153,6 +153,12 @@ public static class Scenes
 		nav.AddComponent<BoxCollider>();
 		p.navButton = nav.AddComponent<BBCenterNavButton>();
 
+		// the desktop exit tab, top right
+		GameObject exitTab = sprite(null, "exitTab", Screen.width / 2f - 32, half - 44, 40, 40).gameObject;
+		exitTab.AddComponent<BoxCollider>();
+		exitTab.AddComponent<BBTouchable>();
+		exitTab.AddComponent<BBExitGamePrompt>();
+
 		p.touchController = obj("TouchController", null, 0, 0, 0).AddComponent<BBTouchController>();
 		p.sceneLoader = obj("SceneLoader", null, 0, 0, 0).AddComponent<BBSceneLoadController>();
 
@@ -188,7 +194,7 @@ public static class Scenes
 		p.layout.rollDispatch = p.rollDispatch;
 
 		foreach (GameObject go in new GameObject[] { camObj, pageCell.gameObject, layoutObj, markers, top, bottom, bottomNonGame,
-				sliderObj, nav, p.touchController.gameObject, p.sceneLoader.gameObject, popupObj, p.diceThrower.gameObject,
+				sliderObj, nav, exitTab, p.touchController.gameObject, p.sceneLoader.gameObject, popupObj, p.diceThrower.gameObject,
 				p.rollSheet.gameObject, p.rollSheet.cameraAnimator.gameObject, p.createSheet.gameObject,
 				p.createSheet.cameraAnimator.gameObject, p.combatSheet.gameObject, p.combatSheet.cameraAnimator.gameObject, dispatchObj })
 			on(go);
@@ -196,11 +202,11 @@ public static class Scenes
 			on(go);
 
 		// Nothing in the code starts character creation; the page does it, once its objects have started,
-		// when there is no created character (the one in memory, else the autosaved one).
+		// when there is no created living character (the one in memory, else the autosaved one).
 		BBGameController gc = BBGameController.instance;
 		BBCharacter character = gc != null && gc.character != null ? gc.character
 			: new BBSavedGame(BBConstants.BB_AUTOSAVE_BOOKMARK_NAME_ENGINE2).savedCharacter();
-		if (character == null || !character.carryingItem(BBConstants.BBGAML_ITEM_ID_CHARACTER_CREATED))
+		if (character == null || !character.carryingItem(BBConstants.BBGAML_ITEM_ID_CHARACTER_CREATED) || character.isDead())
 			p.rollDispatch.Invoke("startCreateRoll", 0f);
 
 		page = p;

@@ -103,8 +103,8 @@ public class BBMasterLayout : MonoBehaviour {
 	
 	/// <summary>
 	/// Only an active link does anything. A turn-to moves the character and lays out the new
-	/// section from its first page; rolls go to the roll dispatch and come back to
-	/// rollDidComplete; a trade is applied at once.
+	/// section from its first page, or starts a new hero when the move killed this one; rolls go
+	/// to the roll dispatch and come back to rollDidComplete; a trade is applied at once.
 	/// </summary>
 	public void linkPressed(BBStoryLink link)
 	{
@@ -116,6 +116,11 @@ public class BBMasterLayout : MonoBehaviour {
 		if (link.type == BBLinkType.TURN)
 		{
 			gameController.changeSection(link.sectionID);
+			if (gameController.deadPlayer())
+			{
+				rollDispatch.startCreateRoll();
+				return;
+			}
 			layoutSection(0);
 		}
 		else if (link.type == BBLinkType.COMBAT)

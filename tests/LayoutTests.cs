@@ -132,6 +132,9 @@ public class LayoutTests
 		Play.tap("[linkArrowOff]");
 		Assert.True(Play.character.isDead());
 		Assert.True(new BBSavedGame(BBConstants.BB_AUTOSAVE_BOOKMARK_NAME_ENGINE2).savedCharacter().isDead());
+		Assert.True(Play.shows("Choose a name"));
+		Play.start(true);
+		Assert.True(Play.shows("Choose a name"));
 	}
 
 	static void rollStartsWith(string link, string header)

@@ -106,13 +106,6 @@ public class ScreenTests
 	public void exitPromptCancelsOrQuitsAndAutosaves()
 	{
 		hero();
-		var c = Camera.main.transform.position;
-		var tab = Scenes.sprite(null, "exitTab", c.x + 480, c.y + 340, 40, 40).gameObject;
-		tab.AddComponent<BoxCollider>();
-		tab.AddComponent<BBTouchable>();
-		tab.AddComponent<BBExitGamePrompt>();
-		Scenes.on(tab);
-		Scenes.settle();
 		Play.tap("[exitTab]");
 		Play.tap("Keep reading");
 		Assert.False(Host.quitCalled || Play.shows("Leave the game?"));

@@ -16,7 +16,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool dontDestroyOnLoad;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 
 		public GameObject(string name) : this(name, true) { }
 

@@ -117,7 +117,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, false);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeFlag = src.activeFlag;
 			Transform t = go.transform, st = src.transform;
 			t.parentTransform = parent;

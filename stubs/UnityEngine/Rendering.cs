@@ -1,7 +1,6 @@
 // Stand-in for the game engine (not the engine itself): renderers, text meshes, materials, textures,
 // the orthographic camera, colliders and ray casts. Nothing is drawn; sizes come from the transforms.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -182,40 +181,24 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-
 		// The nearest enabled collider on an active object whose box the ray passes through.
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
-			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
-
-
-		// Every hit, nearest first.
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
+			hitInfo = new RaycastHit();
+			bool found = false;
 			foreach (GameObject go in Engine.liveObjects()) {
-				if (!go.activeFlag || (layerMask & (1 << go.layer)) == 0) continue;
+				if (!go.activeFlag) continue;
 				foreach (Component c in go.components) {
 					Collider col = c as Collider;
-					if (col == null || col.destroyed || !col.enabled) continue;
 					float d;
-					if (!col.bounds.IntersectRay(ray, out d) || d > distance) continue;
-					RaycastHit hit = new RaycastHit();
-					hit.collider = col;
-					hit.distance = d;
-					hit.point = ray.GetPoint(d);
-					hits.Add(hit);
+					if (col == null || col.destroyed || !col.enabled || !col.bounds.IntersectRay(ray, out d)) continue;
+					if (found && d >= hitInfo.distance) continue;
+					hitInfo.collider = col;
+					hitInfo.distance = d;
+					found = true;
 				}
 			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
+			return found;
 		}
 	}
 
