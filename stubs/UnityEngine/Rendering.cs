@@ -185,20 +185,18 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
-			bool found = false;
 			foreach (GameObject go in Engine.liveObjects()) {
 				if (!go.activeFlag) continue;
 				foreach (Component c in go.components) {
 					Collider col = c as Collider;
 					float d;
 					if (col == null || col.destroyed || !col.enabled || !col.bounds.IntersectRay(ray, out d)) continue;
-					if (found && d >= hitInfo.distance) continue;
+					if (hitInfo.collider != null && d >= hitInfo.distance) continue;
 					hitInfo.collider = col;
 					hitInfo.distance = d;
-					found = true;
 				}
 			}
-			return found;
+			return hitInfo.collider != null;
 		}
 	}
 
