@@ -41,7 +41,7 @@ public class BBCameraPageFlipper : MonoBehaviour {
 	
 	public void reset() {
 		pageFlipCam.rect = resetRect;
-		pageFlipCam.transform.position = resetPosition;
+		pageFlipCam.transform.localPosition = resetPosition;
 	}
 	
 	public void doFlipForward() {
@@ -95,10 +95,10 @@ public class BBCameraPageFlipper : MonoBehaviour {
 			// edge turning toward the viewer.
 			if(fCurrLerp > 0.5f) {
 				// second half of animation
-				pageCell.pixelWidth = Mathf.Lerp(fullPixelWidth, startPixelWidth, fCurrLerp);
+				pageCell.pixelWidth = Mathf.Lerp(fullPixelWidth, startPixelWidth, (fCurrLerp-0.5f)*2f);
 			} else {
 				// first half of animation
-				pageCell.pixelWidth = Mathf.Lerp(startPixelWidth, fullPixelWidth, fCurrLerp);
+				pageCell.pixelWidth = Mathf.Lerp(startPixelWidth, fullPixelWidth, fCurrLerp*2f);
 			}
 							
 			pageCellPosition.x = Mathf.Lerp(startCell, endCell, fCurrLerp);
@@ -158,10 +158,10 @@ public class BBCameraPageFlipper : MonoBehaviour {
 			
 			if(fCurrLerp > 0.5f) {
 				// second half of animation
-				pageCell.pixelWidth = Mathf.Lerp(fullPixelWidth, startPixelWidth, fCurrLerp);
+				pageCell.pixelWidth = Mathf.Lerp(fullPixelWidth, startPixelWidth, (fCurrLerp-0.5f)*2f);
 			} else {
 				// first half of animation
-				pageCell.pixelWidth = Mathf.Lerp(startPixelWidth, fullPixelWidth, fCurrLerp);
+				pageCell.pixelWidth = Mathf.Lerp(startPixelWidth, fullPixelWidth, fCurrLerp*2f);
 			}
 			
 			pageCellPosition.x = Mathf.Lerp(startCell, endCell, fCurrLerp);

@@ -81,6 +81,7 @@ public class BBCenterNavButton : BBTouchable {
 				// A touch that already swiped does not also count as a tap when released.
 				if(swipeTouchID == thisTouchID) {
 					thisTouchID = -1;
+					swipeTouchID = -1;
 					return;
 				}
 				thisTouchID = -1;
@@ -96,6 +97,11 @@ public class BBCenterNavButton : BBTouchable {
 			}
 		}
 		
+		// A touch that ends as a swipe is over too, so the next touch records its own start.
+		if(touch.phase==TouchPhase.Ended) {
+			thisTouchID = -1;
+			swipeTouchID = -1;
+		}
 	}
 	
 	private void swipeDown(int theTouchID) {

@@ -48,13 +48,13 @@ public class BBCombatRollController : BBGenericRollController
 		}
 		fitnessItem=character.firstItemOfType(BBConstants.BBITEM_TYPE_TALENT);
 		
-		// A side's defence dice take the colour its attacker names, so each fighter keeps one colour.
+		// Each fighter keeps one dice colour, attacking and defending.
 		string playerColor=BBConstants.BBDICE_COLOR.BBDICE_COLOR_GREEN.ToString();
 		string enemyColor=BBConstants.BBDICE_COLOR.BBDICE_COLOR_RED.ToString();
 		player.attackDiceColorKey=playerColor;
-		player.defendDiceColorKey=enemyColor;
+		player.defendDiceColorKey=playerColor;
 		enemy.attackDiceColorKey=enemyColor;
-		enemy.defendDiceColorKey=playerColor;
+		enemy.defendDiceColorKey=enemyColor;
 		
 		playerSide=new BBCombatSide();
 		playerSide.attacker=player;

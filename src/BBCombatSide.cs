@@ -93,7 +93,7 @@ public class BBCombatSide
 	{
 		defendRoll.dice 			= defender.defend;
 		defendRoll.roller 			= defender;
-		defendRoll.diceColorKey 	= attacker.defendDiceColorKey;
+		defendRoll.diceColorKey 	= defender.defendDiceColorKey;
 		defendRoll.bonus 			= defender.defendBonus;
 		defendRoll.roll();
 		didDefend 					= true;

@@ -18,9 +18,8 @@ public class BBConfigTextMesh : MonoBehaviour {
 		
 		Vector3 newScale = transform.localScale;
 		
-		// Shrinks all axes in steps of 0.5. This loop never ends if maxWidth cannot be reached
-		// before the scale passes through zero.
-		while (renderer.bounds.size.x > maxWidth) {
+		// Shrinks all axes in steps of 0.5, stopping before a step would take the scale to zero.
+		while (renderer.bounds.size.x > maxWidth && newScale.x > 0.5f) {
 			newScale.x -= 0.5f;
 			newScale.y -= 0.5f;
 			newScale.z -= 0.5f;

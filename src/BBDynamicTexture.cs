@@ -4,6 +4,7 @@ public class BBDynamicTexture : MonoBehaviour {
 
 	public Color color1 = Color.blue;
 	public Color color2 = Color.red;
+	private Texture2D pixTex;
 	
 	// Use this for initialization
 	void Start () {
@@ -12,8 +13,8 @@ public class BBDynamicTexture : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Builds a new texture every frame from the colour fields; the parameters a and b are not
-		// read.
+		// Refills the one texture every frame from the colour fields; the parameters a and b are
+		// not read.
 		changeDiceColor(color1, color2);
 
 		transform.Rotate(Vector3.one*25.0f*Time.deltaTime);
@@ -22,7 +23,9 @@ public class BBDynamicTexture : MonoBehaviour {
 	void changeDiceColor(Color a, Color b) {
 		
 		// A 2x2 point-filtered texture gives two flat colour halves with no blending.
-		Texture2D pixTex = new Texture2D(2, 2, TextureFormat.ARGB32, false);
+		if(pixTex == null) {
+			pixTex = new Texture2D(2, 2, TextureFormat.ARGB32, false);
+		}
 		pixTex.SetPixel(0, 0, color1);
 		pixTex.SetPixel(0, 1, color1);
 		pixTex.SetPixel(1, 0, color2);

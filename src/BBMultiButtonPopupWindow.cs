@@ -76,8 +76,8 @@ public class BBMultiButtonPopupWindow : BBOneButtonPopupWindow {
         if (this.buttons.Count > 1) {
             // Add intermediate spacing
             float buttonSpacing = BBConfigManager.instance.floatForKey("popupButtonPixelSpacing");
-            // Adds spacing once per button, one more gap than the buttons between them need.
-            this.windowFrame.height += (int)(this.buttons.Count * buttonSpacing);
+            // One gap between each pair of buttons.
+            this.windowFrame.height += (int)((this.buttons.Count - 1) * buttonSpacing);
         }
         
         this.windowFrame.updateFrame();
@@ -92,10 +92,11 @@ public class BBMultiButtonPopupWindow : BBOneButtonPopupWindow {
         float bposy = this.transform.position.y - this.windowFrame.height/2 + this.button.buttonFrame.height/2 + this.bottomMargin;
         Vector3 bposition = this.button.buttonFrame.gameObject.transform.position;
         bposition.y = bposy;
-        // Reverses the list in place, so each call flips the order again.
-        this.buttons.Reverse();
-        // Stacks upward from the bottom margin, each row buttonHeight plus spacing above the last.
-        foreach(BBPopupWindowButton aButton in this.buttons) {
+        // Stacks a reversed copy upward from the bottom margin, each row buttonHeight plus spacing
+        // above the last, so the first button is on top.
+        ArrayList stacked = new ArrayList(this.buttons);
+        stacked.Reverse();
+        foreach(BBPopupWindowButton aButton in stacked) {
             aButton.updateFrame((float)bwidth,(float)bheight,bposition);
             bposition.y += bheight + buttonSpacing;
         }

@@ -9,8 +9,8 @@ public class BBSaveGamesController
 	
 	public BBSaveGamesController ()
 	{
-		// Loads the save-name list from disk at construction; a missing file leaves the list
-		// empty.
+		// Loads the save-name list from disk at construction; a missing or unreadable file leaves
+		// the list empty.
 		loadSavesFromDisk();
 		loadUnusedBookmarks();
 	}
@@ -32,6 +32,9 @@ public class BBSaveGamesController
 			return;
 		}
 		ArrayList savedSavegameNames = BBJSONParser.JsonDecode (JSONSavedNames) as ArrayList;
+		if (savedSavegameNames == null) {
+			return;
+		}
 		foreach (string gameName in savedSavegameNames) {
 			saveGames.Add (gameName);
 		}

@@ -335,5 +335,7 @@ public class CoreTests
 			File.WriteAllText(BBSystemHelper.documentsDirectory() + BBConstants.BBSAVEGAMES_PREFIX + "bad", bad);
 			Assert.Null(new BBSavedGame("bad").savedCharacter());
 		}
+		File.WriteAllText(BBSystemHelper.documentsDirectory() + BBConstants.BBFILENAME_SAVEGAMES, "");
+		Assert.Empty(new BBSaveGamesController().saveGameNames());
 	}
 }

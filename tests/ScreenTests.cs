@@ -182,6 +182,10 @@ public class ScreenTests
 		var ct = config.gameObject.AddComponent<BBConfigTextMesh>();
 		ct.configKey = "desktop exit confirm";
 		ct.maxWidth = 50;
+		var tiny = text("Tiny", root, "");
+		var tt = tiny.gameObject.AddComponent<BBConfigTextMesh>();
+		tt.configKey = "desktop exit confirm";
+		tt.maxWidth = 10;
 		on(root);
 		fit.setContent("Hello");
 		Assert.InRange(fit.textWidth(), 96f, 100f);
@@ -194,6 +198,7 @@ public class ScreenTests
 		Assert.Equal("Leave the game?", local.theMesh.text);
 		Assert.Equal("Quit", config.text);
 		Assert.Equal(1.5f, config.transform.localScale.x, 3);
+		Assert.Equal(0.5f, tiny.transform.localScale.x, 3);
 
 		var row = obj("Row", null);
 		var h = row.AddComponent<BBMenuHeaderLayoutController>();
@@ -341,6 +346,8 @@ public class ScreenTests
 		var texture = (Texture2D)dice.renderer.material.mainTexture;
 		Assert.Equal(Color.blue, texture.GetPixel(0, 1));
 		Assert.Equal(Color.red, texture.GetPixel(1, 0));
+		Host.step();
+		Assert.Same(texture, dice.renderer.material.mainTexture);
 		Assert.Equal(new Vector3(100 - 512, -300 + 384, 0), mark.transform.localPosition);
 		Assert.True(mark.sprite == null);
 	}
