@@ -85,7 +85,7 @@ public class BBLayoutLinkManager : MonoBehaviour {
 	{
 		float fontSizeFromPrefs = PlayerPrefs.GetFloat("BBFontSize", 10f);
 		
-		float newScale			= ((fontSizeFromPrefs-7f)*0.20000002f)/5f + 0.4f;
+		float newScale			= ((fontSizeFromPrefs-7f)*0.2f)/5f + 0.4f;
 		
 		return newScale;
 		
