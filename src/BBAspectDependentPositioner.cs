@@ -21,7 +21,7 @@ public class BBAspectDependentPositioner : MonoBehaviour {
 
 		if(Screen.width>Screen.height){
 			//landscape
-			if(((float)Screen.width/(float)Screen.height>wideAspectCutoff)){
+			if(((float)Screen.width/Screen.height>wideAspectCutoff)){
 				//widescreen
 				this.transform.Translate(landscapeWideOffset);
 			}else{

@@ -25,9 +25,9 @@ public class BBCameraAdjuster : MonoBehaviour {
 			float adjustedHeight=(baseHeight/Screen.width)*Screen.height;
 			Camera.mainCamera.orthographicSize=adjustedHeight/2f;
 			
-			print("aspect: "+(float)Screen.width/(float)Screen.height);
+			print("aspect: "+(float)Screen.width/Screen.height);
 
-			if(((float)Screen.width/(float)Screen.height>wideAspectCutoff)){
+			if(((float)Screen.width/Screen.height>wideAspectCutoff)){
 				//widescreen
 				this.transform.Translate(landscapeWideOffset);
 			}else{

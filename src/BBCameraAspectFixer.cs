@@ -10,7 +10,7 @@ public class BBCameraAspectFixer : MonoBehaviour {
 	
 	private void Start(){
 		
-		float screenRatio=(float)Screen.width/(float)Screen.height;
+		float screenRatio=(float)Screen.width/Screen.height;
 		float baseRatio=3.0f/4.0f;
 		
 		if(screenRatio>=baseRatio) return;

@@ -74,7 +74,7 @@ public class BBCombatant
 		isPlayer = true;
 		if (combatantName == null)
 		{
-			combatantName = ("Player X");
+			combatantName = "Player X";
 		}
 	}
 	

@@ -33,6 +33,6 @@ public class BBDynamicTexture : MonoBehaviour {
 		pixTex.Apply();
 		pixTex.filterMode = FilterMode.Point;
 		pixTex.wrapMode = TextureWrapMode.Clamp;
-		renderer.material.mainTexture = pixTex as Texture;
+		renderer.material.mainTexture = pixTex;
 	}
 }

@@ -39,9 +39,9 @@ public class BBInlineImage : MonoBehaviour {
 		// The size is worked out before the texture loads, because the scale comes only from the
 		// metadata width and height.
 		setSize();
-		UnityEngine.Object obj 	= Resources.Load(resourceDirectory + imageName) as Texture;
+		Texture obj 	= Resources.Load(resourceDirectory + imageName) as Texture;
 		transform.localScale 		= new Vector3(finalWidth, finalHeight, 1);		
-		renderer.material.mainTexture 	= (Texture)obj;
+		renderer.material.mainTexture 	= obj;
 	}
 	
 	void setSize()

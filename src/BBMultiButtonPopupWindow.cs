@@ -97,7 +97,7 @@ public class BBMultiButtonPopupWindow : BBOneButtonPopupWindow {
         ArrayList stacked = new ArrayList(this.buttons);
         stacked.Reverse();
         foreach(BBPopupWindowButton aButton in stacked) {
-            aButton.updateFrame((float)bwidth,(float)bheight,bposition);
+            aButton.updateFrame(bwidth,bheight,bposition);
             bposition.y += bheight + buttonSpacing;
         }
     }

@@ -30,7 +30,7 @@ public class BBOrientationHider : MonoBehaviour {
 			}
 		}
 		
-		float ratio=(float)Screen.width/(float)Screen.height;
+		float ratio=(float)Screen.width/Screen.height;
 		
 		if(ratio<aspectMin) gameObject.BroadcastMessage("hide");
 		if(ratio>aspectMax) gameObject.BroadcastMessage("hide");
