@@ -33,7 +33,7 @@ public class BBInventorySorter {
 		ArrayList healing=new ArrayList();
 		ArrayList pages=new ArrayList();
 		ArrayList hidden=new ArrayList();
-		ArrayList cat=new ArrayList();
+		ArrayList knowledge=new ArrayList();
 		ArrayList buffs=new ArrayList();
 		ArrayList proxies=new ArrayList();
 		ArrayList currency=new ArrayList();
@@ -85,7 +85,7 @@ public class BBInventorySorter {
 				}else if(anItem.type=="buff" || anItem.type=="debuff"){
 					buffs.Add(anItem);
 				}else if(anItem.type=="knowledge"){
-					cat.Add(anItem);
+					knowledge.Add(anItem);
 				}else if(anItem.type=="ailment"){
 					ailments.Add(anItem);
 				}else if(anItem.type=="perk"){
@@ -112,7 +112,7 @@ public class BBInventorySorter {
 		sortedItems["perks"]=perks;
 		sortedItems["awards"]=awards;
 		sortedItems["ailments"]=ailments;
-		sortedItems["knowledge"]=cat;
+		sortedItems["knowledge"]=knowledge;
 		sortedItems["feats"]=buffs;
 		sortedItems["bookmarks"]=pages;
 		sortedItems["cash"]=currency;
