@@ -48,10 +48,10 @@ public class BBFitToScreen : MonoBehaviour {
 	}
 	
 	public bool resizeBasedOnHeight(){
-		float myWidthRatio=pixelHeight/myHeight;
+		float myHeightRatio=pixelHeight/myHeight;
 		
-		float newWidth=myWidth*myWidthRatio;
-		float newHieght=myHeight*myWidthRatio;
+		float newWidth=myWidth*myHeightRatio;
+		float newHieght=myHeight*myHeightRatio;
 		
 		if(newWidth>pixelWidth){
 			return false;
